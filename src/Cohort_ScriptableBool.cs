@@ -1,0 +1,17 @@
+using UnityEngine;
+using Juicy;
+
+public class Cohort_ScriptableBool : CohortBehaviour
+{
+    public Variable_Bool variableBoolToSet;
+
+    public string boolName;
+    public UnityEvent_Base invokeOnChange;
+
+    protected override void OnCohortSet(Cohort cohort)
+    {
+        var boolTest = cohort.GetBool(boolName);
+        variableBoolToSet.runtimeValue = boolTest;
+        invokeOnChange.Invoke();
+    }
+}

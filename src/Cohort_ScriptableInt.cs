@@ -1,0 +1,17 @@
+using UnityEngine;
+using Juicy;
+
+public class Cohort_ScriptableInt : CohortBehaviour
+{
+    public Variable_Int variableIntToSet;
+
+    public string intName;
+    public UnityEvent_Base invokeOnChange;
+
+    protected override void OnCohortSet(Cohort cohort)
+    {
+        var intTest = cohort.GetInt(intName);
+        variableIntToSet.runtimeValue = intTest;
+        invokeOnChange.Invoke();
+    }
+}

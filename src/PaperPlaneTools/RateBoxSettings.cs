@@ -1,0 +1,12 @@
+namespace PaperPlaneTools
+{
+    public class RateBoxSettings
+    {
+        public RateBoxSettings()
+        {
+            UseIOSReview = false;
+        }
+
+        public bool UseIOSReview { get; set; }
+    }
+}
