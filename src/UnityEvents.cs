@@ -1,0 +1,27 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+[System.Serializable]
+public class UnityEvent_Base : UnityEvent
+{
+}
+
+[System.Serializable]
+public class UnityEvent_Bool : UnityEvent<bool>
+{
+}
+
+[System.Serializable]
+public class UnityEvent_Int : UnityEvent<int>
+{
+}
+
+[System.Serializable]
+public class UnityEvent_Float : UnityEvent<float>
+{
+}
+
+[System.Serializable]
+public class UnityEvent_String : UnityEvent<string>
+{
+}

@@ -1,0 +1,84 @@
+/*
+ * Stands in for the ad mediation behind JalvaTix (banners, interstitials, rewarded videos). While
+ * Online, a rewarded video is ready and always plays to the end; offline, none is ready and a show
+ * fails. Interstitials and banners only print a line, and none shows once AdsRemoved is set.
+ * The start switches Online with its offline and online commands.
+ */
+using System;
+using UnityEngine;
+
+namespace Juicy.DraneVan
+{
+    public static class AdsStandIn
+    {
+        public static bool Online = true;
+        public static bool AdsRemoved;
+
+        public static void ShowBanner()
+        {
+            if (AdsRemoved)
+            {
+                Debug.Log("Ads: banner skipped (ads removed)");
+            }
+            else if (!Online)
+            {
+                Debug.Log("Ads: no banner (offline)");
+            }
+            else
+            {
+                Debug.Log("Ads: banner shown");
+            }
+        }
+
+        public static void HideBanner()
+        {
+            Debug.Log("Ads: banner hidden");
+        }
+
+        public static void NotifyInterstitialOpportunity()
+        {
+            if (AdsRemoved)
+            {
+                Debug.Log("Ads: interstitial skipped (ads removed)");
+            }
+            else if (!Online)
+            {
+                Debug.Log("Ads: no interstitial (offline)");
+            }
+            else
+            {
+                Debug.Log("Ads: interstitial shown");
+            }
+        }
+
+        public static void NotifyRewardedOpportunity(Action<bool> onAnswer)
+        {
+            if (onAnswer != null)
+            {
+                onAnswer(Online);
+            }
+        }
+
+        public static void ShowRewarded(Action<bool> onEnd)
+        {
+            if (Online)
+            {
+                Debug.Log("Ads: rewarded video played to the end");
+            }
+            else
+            {
+                Debug.Log("Ads: no rewarded video (offline)");
+            }
+
+            if (onEnd != null)
+            {
+                onEnd(Online);
+            }
+        }
+
+        public static void ShowMediationTestSuite()
+        {
+            Debug.Log("Ads: mediation test suite open");
+        }
+    }
+}
