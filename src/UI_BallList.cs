@@ -147,6 +147,7 @@ public class UI_BallList : UI_SubCanvas
         AdaptPlayerCoinText();
         CheckAllSelected();
         butt_Rewarded.SetActive(false);
+        JalvaTix.NotifyRewardedOpportunity(StartRewardedRoutine);
         return SelfRectTransform.rect.height;
     }
 

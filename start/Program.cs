@@ -72,10 +72,13 @@ public static class Program
         return dir;
     }
 
-    /// <summary>Builds the assets, registers Loading (index 0), Game and Sample, and loads
-    /// Loading, whose LoadSceneWhenCohortSet then loads sceneName. Runs no frame.</summary>
+    /// <summary>Resets the engine and the SDK (keeping the save folder), builds the assets,
+    /// registers Loading (index 0), Game and Sample, and loads Loading, whose
+    /// LoadSceneWhenCohortSet then loads sceneName. Runs no frame.</summary>
     public static void Boot(string sceneName)
     {
+        EngineHost.Reset();
+        Juicy.JalvaTix.Reset();
         EngineHost.BuildAssets(GameAssets.Build);
         EngineHost.RegisterScene("Loading", () => LoadingScene.Build(sceneName));
         EngineHost.RegisterScene("Game", GameScene.Build);
@@ -171,7 +174,8 @@ public static class Program
         EngineHost.Step();
         for (int i = 1; i <= moves; i++)
         {
-            EngineHost.Touch(TouchPhase.Moved, Vector2.Lerp(from, to, (float)i / moves));
+            float k = (float)i / moves;
+            EngineHost.Touch(TouchPhase.Moved, new Vector2(from.x + (to.x - from.x) * k, from.y + (to.y - from.y) * k));
             EngineHost.Step();
         }
         EngineHost.Touch(TouchPhase.Ended, to);
@@ -268,14 +272,14 @@ public static class Program
     }
 
     /// <summary>Every scene object, inactive ones included, in hierarchy order: the roots of the
-    /// active transforms, each followed by its children depth first.</summary>
+    /// active components, each followed by its children depth first.</summary>
     private static List<GameObject> AllObjects()
     {
         List<Transform> roots = new List<Transform>();
         HashSet<Transform> seen = new HashSet<Transform>();
-        foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+        foreach (Component c in UnityEngine.Object.FindObjectsOfType<Component>())
         {
-            Transform root = t;
+            Transform root = c.transform;
             while (root.parent != null)
             {
                 root = root.parent;

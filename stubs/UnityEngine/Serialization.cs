@@ -23,7 +23,7 @@ namespace UnityEngine
             for (var t = type; t != null && !IsBookkeeping(t) && t != typeof(object); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsNotSerialized || f.IsInitOnly) continue;
+                    if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly) continue;
                     bool engineState = t.Assembly == engine && !f.Name.Contains("k__BackingField");
                     bool serialized = f.IsPublic || f.IsDefined(typeof(SerializeField), false);
                     if ((engineState || serialized) && IsSerializable(f.FieldType)) list.Add(f);
