@@ -39,6 +39,7 @@ public class Manager_Shape : ScriptableObject
 			{
 				data.relatedBool.RuntimeValue = true;
 			}
+			playerLastShape.RuntimeValue = _temp;
 		}
 	}
 }

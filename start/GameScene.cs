@@ -176,8 +176,8 @@ public static class GameScene
         percent.targetObject = Img("Target", percent.progressBar.transform, 0, -100, 20, 20).gameObject;
         percent.victoryText = Txt("Victory", g, "Success!", 0, 520).gameObject;
         percent.victoryText.SetActive(false);
-        percent.ballCounterImage = Txt("BallsBonus", g, "", 0, 430).gameObject;
-        percent.finishBallText = Txt("FinishText", g, "Tap to throw the finishing ball!", 0, -460).gameObject;
+        percent.ballCounterImage = Txt("BallsBonus", percent.victoryText.transform, "", 0, -90).gameObject;
+        percent.finishBallText = Txt("FinishText", percent.reflet.transform, "Tap to throw the finishing ball!", 0, -1100).gameObject;
         percent.psToPlay = A.psVictory;
         percent.victoryHaptic = A.victoryHaptic;
         var ballsLeft = IntText("BallsLeft", g, "{0} balls", -360, -820);
@@ -230,7 +230,6 @@ public static class GameScene
         ballList.playerCoinVar = A.coins;
         ballList.gamePhaseVar = A.gamesCounter;
         ballList.newIcon = new[] { newMenu, newEnd };
-        ballList.cohort_Butt = A.specialSkinFlag;
         ballList.butt_Rewarded_Compo = Btn("RewardedBall", s, "", 0, -650, ballList.ShowReward);
         ballList.butt_Rewarded = ballList.butt_Rewarded_Compo.gameObject;
         ballList.textOfButt = ballList.butt_Rewarded.GetComponentInChildren<TextMeshProUGUI>();
@@ -313,19 +312,14 @@ public static class GameScene
         Add(click.nomoreBallsEvent, gameOver.OpenScene, goRoutine.OnOpenCanvas);
         Add(detect.OnRaycastFalse, game.OpenScene, ray.CallJuicyGameStart, skipTimer.CallCheckIfRewarded, popup.InstantShrink);
         Add(phase.sceneReloadEvent, percent.ResetVictoryState, percent.UpdateTargetObject, ray.DisplayTutoBossMode, skipTimer.CallCheckIfRewarded);
-        Add(phase.endGameEvent, end.OpenScene, phase.EndGameScoreAndLevel, chestScript.CheckIfDisplayInfos, A.shapes.UnlockNextShape, NextShape,
-            ballList.CheckNewIcon, () => insta.CheckIfShouldOpen(false), checkNext.DisplayButtons, showShapes.CheckShow);
+        Add(phase.endGameEvent, end.OpenScene, phase.EndGameScoreAndLevel, chestScript.CheckIfDisplayInfos, A.shapes.UnlockNextShape,
+            ballList.CheckNewIcon, () => insta.CheckIfShouldOpen(false), checkNext.DisplayButtons);
         Add(special.invokeOnChange, ballList.RequestNewButtonCreationCheck);
 
         var screens = new[] { menu, game, end, shop, shapes, gameOver };
         Add(launcher.startRoutinePhase1, () => { foreach (var h in screens) foreach (var sub in h.subCanvases) sub.CloseSub(); }, A.skins.x4Cost);
         Add(launcher.startRoutinePhase2, ballList.SetupSub, shapeList.SetupSub, () => specialCohort.SetActive(true), phase.CreateNewScene);
         Add(launcher.startRoutinePhase3, menu.OpenScene, ballList.CheckNewIcon, showShapes.CheckShow, checkNext.DisplayButtons, gameCenter.OnOpenCanvas);
-    }
-
-    static void NextShape()
-    {
-        if (A.lastShape.runtimeValue + 1 < A.shapes.listOfAllShapes.Length) A.lastShape.AddValue(1);
     }
 
     static DifficultyGroup Diff(int level, int c0, int c1, int c2) => new DifficultyGroup { baseLevel = level, numberOfColor0 = c0, numberOfColor1 = c1, numberOfColor2 = c2 };
