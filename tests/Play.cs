@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using A = GameAssets;
+
+// Drives the start program as a player would: boot through the Loading scene, taps, waits and presses.
+static class Play
+{
+    public static StringWriter Log;
+    public static readonly Vector2 Centre = new Vector2(540, 960);
+
+    public static string NewFolder()
+    {
+        var dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Path.GetRandomFileName());
+        Directory.CreateDirectory(dir);
+        return dir;
+    }
+
+    // Boots with a fresh save folder (unless kept) and a remote config file holding the JSON (none when null).
+    // `saved` runs once the assets exist and before the Game scene loads its save: what it sets is saved first.
+    public static void Boot(string remoteConfig = "{}", Action saved = null, bool keepSaves = false, string scene = "Game", bool settle = true)
+    {
+        Log = new StringWriter();
+        Console.SetOut(Log);
+        string file = null;
+        if (remoteConfig != null) File.WriteAllText(file = Path.Combine(NewFolder(), "remote.json"), remoteConfig);
+        Environment.SetEnvironmentVariable("REMOTE_CONFIG", file);
+        if (!keepSaves) EngineHost.PersistentDataPath = NewFolder();
+        Program.Boot(scene);
+        if (saved != null)
+        {
+            saved();
+            A.savable.Save();
+        }
+        Assert.True(Program.RunUntilLoaded());
+        if (settle) EngineHost.Run(0.5f);
+    }
+
+    public static void Tap() => Program.Tap(Centre);
+    public static void Wait(float seconds) => EngineHost.Run(seconds);
+
+    public static void Press(string name, int index = 0) => Assert.StartsWith("pressed", Program.Press(name, index));
+
+    public static List<UnitScript> Balls => Raycaster.instance.listOfInstObjects;
+
+    public static string Material(UnitScript ball) => ball.transform.GetChild(0).GetComponent<MeshRenderer>().sharedMaterial.name;
+
+    public static bool Shows(string name) => Program.Look().Contains("  " + name + ":") || Program.Look().Contains("  " + name + "\n");
+
+    public static string Text(string name)
+    {
+        var line = Program.Look().Split('\n').FirstOrDefault(l => l.StartsWith("  " + name + ": "));
+        return line?.Substring(name.Length + 4).Trim('"');
+    }
+
+    public static bool Open(Holder_UIScene screen) => screen.subCanvases[0].gameObject.activeSelf;
+
+    // Wins the part on screen: every ball takes one colour, so the next throw covers the shape.
+    public static void WinPart()
+    {
+        foreach (var ball in Balls) ball.ChangeColor(0);
+        Tap();
+        Wait(2);
+    }
+
+    // Throws the finishing ball and waits for the next part, or for the end screen after the last part.
+    public static void ThrowFinishingBall()
+    {
+        Tap();
+        Wait(5);
+    }
+}
