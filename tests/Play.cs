@@ -66,6 +66,16 @@ static class Play
         Wait(2);
     }
 
+    // The next throw lands on a ball of its own colour, so it spends a ball and recolours nothing.
+    public static void ThrowWithoutEffect()
+    {
+        Assert.True(Physics.Raycast(Camera.main.ScreenPointToRay(Centre), out var hit, 15f, 1 << A.BallLayer));
+        PlayerClick.instance.colorOfThrowBall = hit.collider.GetComponent<UnitScript>().color;
+        Tap();
+    }
+
+    public static int Count(string logText) => Log.ToString().Split(logText).Length - 1;
+
     // Throws the finishing ball and waits for the next part, or for the end screen after the last part.
     public static void ThrowFinishingBall()
     {
