@@ -312,7 +312,7 @@ public static class GameScene
         Add(click.nomoreBallsEvent, gameOver.OpenScene, goRoutine.OnOpenCanvas);
         Add(detect.OnRaycastFalse, game.OpenScene, ray.CallJuicyGameStart, skipTimer.CallCheckIfRewarded, popup.InstantShrink);
         Add(phase.sceneReloadEvent, percent.ResetVictoryState, percent.UpdateTargetObject, ray.DisplayTutoBossMode, skipTimer.CallCheckIfRewarded);
-        Add(phase.endGameEvent, end.OpenScene, phase.EndGameScoreAndLevel, chestScript.CheckIfDisplayInfos, A.shapes.UnlockNextShape,
+        Add(phase.endGameEvent, end.OpenScene, A.shapes.UnlockNextShape, phase.EndGameScoreAndLevel, chestScript.CheckIfDisplayInfos,
             ballList.CheckNewIcon, () => insta.CheckIfShouldOpen(false), checkNext.DisplayButtons);
         Add(special.invokeOnChange, ballList.RequestNewButtonCreationCheck);
 

@@ -20,7 +20,7 @@ static class Play
     }
 
     // Boots with a fresh save folder (unless kept) and a remote config file holding the JSON (none when null).
-    // `saved` runs once the assets exist and before the Game scene loads its save: what it sets is saved first.
+    // `saved` changes the save before the Game scene loads it.
     public static void Boot(string remoteConfig = "{}", Action saved = null, bool keepSaves = false, string scene = "Game", bool settle = true)
     {
         Log = new StringWriter();
@@ -32,6 +32,7 @@ static class Play
         Program.Boot(scene);
         if (saved != null)
         {
+            A.savable.Load();
             saved();
             A.savable.Save();
         }
