@@ -62,6 +62,7 @@ static class Play
     // Wins the part on screen: every ball takes one colour, so the next throw covers the shape.
     public static void WinPart()
     {
+        for (int i = 0; i < 600 && !Raycaster.instance.raycastIsCreated; i++) EngineHost.Step();
         foreach (var ball in Balls) ball.ChangeColor(0);
         Tap();
         Wait(2);
