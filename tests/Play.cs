@@ -19,14 +19,14 @@ static class Play
         return dir;
     }
 
-    // Boots with a fresh save folder (unless kept) and a remote config file holding the JSON (none when null).
+    // Boots with a fresh save folder (unless kept) and a remote config file holding the JSON: none when null, unreadable when empty.
     // `saved` changes the save before the Game scene loads it.
     public static void Boot(string remoteConfig = "{}", Action saved = null, bool keepSaves = false, string scene = "Game", bool settle = true)
     {
         Log = new StringWriter();
         Console.SetOut(Log);
-        string file = null;
-        if (remoteConfig != null) File.WriteAllText(file = Path.Combine(NewFolder(), "remote.json"), remoteConfig);
+        string file = remoteConfig == null ? null : Path.Combine(NewFolder(), "remote.json");
+        if (remoteConfig?.Length > 0) File.WriteAllText(file, remoteConfig);
         Environment.SetEnvironmentVariable("REMOTE_CONFIG", file);
         if (!keepSaves) EngineHost.PersistentDataPath = NewFolder();
         Program.Boot(scene);
@@ -38,6 +38,13 @@ static class Play
         }
         Assert.True(Program.RunUntilLoaded());
         if (settle) EngineHost.Run(0.5f);
+    }
+
+    public static Juicy.Cohort Cohort()
+    {
+        Juicy.Cohort cohort = null;
+        Juicy.JalvaTix.AddSetCohortListener(c => cohort = c);
+        return cohort;
     }
 
     public static void Tap() => Program.Tap(Centre);
@@ -60,9 +67,14 @@ static class Play
     public static bool Open(Holder_UIScene screen) => screen.subCanvases[0].gameObject.activeSelf;
 
     // Wins the part on screen: every ball takes one colour, so the next throw covers the shape.
-    public static void WinPart()
+    public static void WaitForShape()
     {
         for (int i = 0; i < 600 && !Raycaster.instance.raycastIsCreated; i++) EngineHost.Step();
+    }
+
+    public static void WinPart()
+    {
+        WaitForShape();
         foreach (var ball in Balls) ball.ChangeColor(0);
         Tap();
         Wait(2);
