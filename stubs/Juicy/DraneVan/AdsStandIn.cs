@@ -16,18 +16,7 @@ namespace Juicy.DraneVan
 
         public static void ShowBanner()
         {
-            if (AdsRemoved)
-            {
-                Debug.Log("Ads: banner skipped (ads removed)");
-            }
-            else if (!Online)
-            {
-                Debug.Log("Ads: no banner (offline)");
-            }
-            else
-            {
-                Debug.Log("Ads: banner shown");
-            }
+            Show("banner");
         }
 
         public static void HideBanner()
@@ -37,17 +26,22 @@ namespace Juicy.DraneVan
 
         public static void NotifyInterstitialOpportunity()
         {
+            Show("interstitial");
+        }
+
+        private static void Show(string ad)
+        {
             if (AdsRemoved)
             {
-                Debug.Log("Ads: interstitial skipped (ads removed)");
+                Debug.Log("Ads: " + ad + " skipped (ads removed)");
             }
             else if (!Online)
             {
-                Debug.Log("Ads: no interstitial (offline)");
+                Debug.Log("Ads: no " + ad + " (offline)");
             }
             else
             {
-                Debug.Log("Ads: interstitial shown");
+                Debug.Log("Ads: " + ad + " shown");
             }
         }
 
