@@ -99,7 +99,6 @@ public class GameOverTests
     public void InterstitialOpportunitiesAtPartAndLevelChangesReachTheAds()
     {
         Play.Boot(saved: () => A.playerLevel.runtimeValue = 3);
-        Play.Tap();
         Play.WinPart();
         Play.ThrowFinishingBall();
         Assert.Equal(1, A.gamesCounter.runtimeValue);

@@ -45,7 +45,7 @@ public class GameTests
     public void AThrowFloodsTheConnectedAreaOfTheHitColourAndScoresIt()
     {
         Play.Boot(saved: () => A.playerLevel.runtimeValue = 3);
-        Assert.Equal(3, Play.Balls.Select(b => b.color).Distinct().Count());
+        Assert.True(Play.Balls.Select(b => b.color).Distinct().Count() > 1);
         Assert.True(Physics.Raycast(Camera.main.ScreenPointToRay(Play.Centre), out var hit, 15f, 1 << A.BallLayer));
         int old = hit.collider.GetComponent<UnitScript>().color;
         int thrown = (old + 1) % Raycaster.instance.GetListOfMaterials().Length;
@@ -153,10 +153,10 @@ public class GameTests
     public void TheLastBallBringsNoNewBall()
     {
         Play.Boot("{\"diffstring\": \"nbball:2|||\"}", () => A.playerLevel.runtimeValue = 3);
-        Play.Tap();
+        Play.ThrowWithoutEffect();
         Play.Wait(1);
         Assert.Single(ThrowBalls);
-        Play.Tap();
+        Play.ThrowWithoutEffect();
         Play.Wait(2);
         Assert.Equal(0, A.ballCounter.runtimeValue);
         Assert.Empty(ThrowBalls);

@@ -1,12 +1,4 @@
-/*
- * Stands in for Firebase Remote Config (namespace Firebase.RemoteConfig), with only the members
- * that FirebaseRemoteConfigManager calls. SetDefaults replaces the default values. FetchAsync reads
- * the parameters as one JSON object from the file named by the environment variable REMOTE_CONFIG;
- * when that is unset, or the file can't be read or parsed, the fetch fails with
- * LastFetchStatus.Failure and FetchFailureReason.Error. ActivateFetched makes the fetched values
- * active, and GetValue returns the active value, else the default. Every value is kept as text and
- * read in the invariant culture.
- */
+// Stand-in for Firebase Remote Config: FetchAsync reads one JSON object from the file named by $REMOTE_CONFIG.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -16,19 +8,9 @@ using System.Threading.Tasks;
 
 namespace Firebase.RemoteConfig
 {
-    public enum LastFetchStatus
-    {
-        Success,
-        Failure,
-        Pending
-    }
+    public enum LastFetchStatus { Success, Failure, Pending }
 
-    public enum FetchFailureReason
-    {
-        Invalid,
-        Throttled,
-        Error
-    }
+    public enum FetchFailureReason { Throttled, Error }
 
     public class ConfigSettings
     {
@@ -43,254 +25,83 @@ namespace Firebase.RemoteConfig
         public DateTime ThrottledEndTime { get; set; }
     }
 
-    public struct ConfigValue
+    public readonly struct ConfigValue(string text)
     {
-        private readonly string text;
+        public string StringValue => text;
 
-        public ConfigValue(string text)
-        {
-            this.text = text;
-        }
+        public long LongValue =>
+            long.TryParse(text.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out long l) ? l
+            : double.TryParse(text.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out double d) && d >= long.MinValue && d <= long.MaxValue ? (long)d
+            : 0;
 
-        public string StringValue
-        {
-            get { return text ?? ""; }
-        }
+        public double DoubleValue => double.TryParse(text.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out double d) ? d : 0;
 
-        public long LongValue
-        {
-            get
-            {
-                long l;
-                if (long.TryParse(StringValue.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out l))
-                {
-                    return l;
-                }
-                double d;
-                if (double.TryParse(StringValue.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out d)
-                    && !double.IsNaN(d) && !double.IsInfinity(d) && d >= long.MinValue && d <= long.MaxValue)
-                {
-                    return (long)d;
-                }
-                return 0;
-            }
-        }
-
-        public double DoubleValue
-        {
-            get
-            {
-                double d;
-                if (double.TryParse(StringValue.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out d))
-                {
-                    return d;
-                }
-                return 0;
-            }
-        }
-
-        public bool BooleanValue
-        {
-            get
-            {
-                switch (StringValue.Trim().ToLowerInvariant())
-                {
-                    case "true":
-                    case "1":
-                    case "t":
-                    case "yes":
-                    case "y":
-                    case "on":
-                        return true;
-                    default:
-                        return false;
-                }
-            }
-        }
+        public bool BooleanValue => text.Trim().ToLowerInvariant() is "true" or "1" or "t" or "yes" or "y" or "on";
     }
 
     public static class FirebaseRemoteConfig
     {
-        private const string FileVariable = "REMOTE_CONFIG";
+        static Dictionary<string, string> defaults = new Dictionary<string, string>();
+        static Dictionary<string, string> active = new Dictionary<string, string>();
+        static Dictionary<string, string> fetched;
 
-        private static readonly object gate = new object();
+        public static ConfigSettings Settings { get; set; } = new ConfigSettings();
+        public static ConfigInfo Info { get; } = new ConfigInfo { LastFetchStatus = LastFetchStatus.Pending };
 
-        private static Dictionary<string, string> defaults = new Dictionary<string, string>();
-        private static Dictionary<string, string> fetched;
-        private static Dictionary<string, string> active = new Dictionary<string, string>();
-
-        private static ConfigSettings settings = new ConfigSettings();
-        private static ConfigInfo info = new ConfigInfo { LastFetchStatus = LastFetchStatus.Pending };
-
-        public static ConfigSettings Settings
+        public static void SetDefaults(IDictionary<string, object> values)
         {
-            get { return settings; }
-            set { settings = value ?? new ConfigSettings(); }
-        }
-
-        public static ConfigInfo Info
-        {
-            get
-            {
-                lock (gate)
-                {
-                    return new ConfigInfo
-                    {
-                        LastFetchStatus = info.LastFetchStatus,
-                        LastFetchFailureReason = info.LastFetchFailureReason,
-                        FetchTime = info.FetchTime,
-                        ThrottledEndTime = info.ThrottledEndTime
-                    };
-                }
-            }
-        }
-
-        public static void SetDefaults(IDictionary<string, object> defaultsToSet)
-        {
-            Dictionary<string, string> values = new Dictionary<string, string>();
-            if (defaultsToSet != null)
-            {
-                foreach (var pair in defaultsToSet)
-                {
-                    values[pair.Key] = ToText(pair.Value);
-                }
-            }
-            lock (gate)
-            {
-                defaults = values;
-            }
+            defaults = new Dictionary<string, string>();
+            foreach (var pair in values)
+                defaults[pair.Key] = pair.Value is bool b ? (b ? "true" : "false") : Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
         }
 
         public static Task FetchAsync()
         {
-            lock (gate)
-            {
-                info.LastFetchStatus = LastFetchStatus.Pending;
-            }
-
-            // As with the real service, a failed fetch ends as a faulted task, and Info tells why.
+            Info.LastFetchStatus = LastFetchStatus.Pending;
             return Task.Run(() =>
             {
-                Dictionary<string, string> values = ReadFile();
-                lock (gate)
-                {
-                    if (values == null)
-                    {
-                        info.LastFetchStatus = LastFetchStatus.Failure;
-                        info.LastFetchFailureReason = FetchFailureReason.Error;
-                    }
-                    else
-                    {
-                        fetched = values;
-                        info.LastFetchStatus = LastFetchStatus.Success;
-                        info.FetchTime = DateTime.Now;
-                    }
-                }
+                var values = ReadFile();
                 if (values == null)
                 {
-                    throw new InvalidOperationException("Remote config fetch failed: set " + FileVariable + " to a readable JSON object file.");
+                    Info.LastFetchStatus = LastFetchStatus.Failure;
+                    Info.LastFetchFailureReason = FetchFailureReason.Error;
+                    throw new InvalidOperationException("Remote config fetch failed: REMOTE_CONFIG names no readable JSON object.");
                 }
+                fetched = values;
+                Info.LastFetchStatus = LastFetchStatus.Success;
+                Info.FetchTime = DateTime.Now;
             });
         }
 
         public static bool ActivateFetched()
         {
-            lock (gate)
-            {
-                if (fetched == null)
-                {
-                    return false;
-                }
-                active = fetched;
-                fetched = null;
-                return true;
-            }
+            if (fetched == null) return false;
+            active = fetched;
+            fetched = null;
+            return true;
         }
 
-        public static ConfigValue GetValue(string key)
-        {
-            lock (gate)
-            {
-                string text;
-                if (key != null && active.TryGetValue(key, out text))
-                {
-                    return new ConfigValue(text);
-                }
-                if (key != null && defaults.TryGetValue(key, out text))
-                {
-                    return new ConfigValue(text);
-                }
-                return new ConfigValue("");
-            }
-        }
+        public static ConfigValue GetValue(string key) =>
+            new ConfigValue(active.TryGetValue(key, out var text) || defaults.TryGetValue(key, out text) ? text : "");
 
-        /// <summary>
-        /// Returns null when the variable is unset or the file can't be read or parsed as one
-        /// JSON object.
-        /// </summary>
-        private static Dictionary<string, string> ReadFile()
+        static Dictionary<string, string> ReadFile()
         {
-            string path = Environment.GetEnvironmentVariable(FileVariable);
-            if (string.IsNullOrEmpty(path))
-            {
-                return null;
-            }
-
+            string path = Environment.GetEnvironmentVariable("REMOTE_CONFIG");
+            if (string.IsNullOrEmpty(path)) return null;
             try
             {
-                using (JsonDocument document = JsonDocument.Parse(File.ReadAllText(path)))
-                {
-                    if (document.RootElement.ValueKind != JsonValueKind.Object)
-                    {
-                        return null;
-                    }
-
-                    Dictionary<string, string> values = new Dictionary<string, string>();
-                    foreach (JsonProperty property in document.RootElement.EnumerateObject())
-                    {
-                        switch (property.Value.ValueKind)
-                        {
-                            case JsonValueKind.String:
-                                values[property.Name] = property.Value.GetString();
-                                break;
-                            case JsonValueKind.True:
-                                values[property.Name] = "true";
-                                break;
-                            case JsonValueKind.False:
-                                values[property.Name] = "false";
-                                break;
-                            case JsonValueKind.Null:
-                                break;
-                            default:
-                                values[property.Name] = property.Value.GetRawText();
-                                break;
-                        }
-                    }
-                    return values;
-                }
+                using var document = JsonDocument.Parse(File.ReadAllText(path));
+                if (document.RootElement.ValueKind != JsonValueKind.Object) return null;
+                var values = new Dictionary<string, string>();
+                foreach (var p in document.RootElement.EnumerateObject())
+                    if (p.Value.ValueKind != JsonValueKind.Null)
+                        values[p.Name] = p.Value.ValueKind == JsonValueKind.String ? p.Value.GetString() : p.Value.GetRawText();
+                return values;
             }
             catch (Exception)
             {
                 return null;
             }
-        }
-
-        private static string ToText(object value)
-        {
-            if (value == null)
-            {
-                return "";
-            }
-            if (value is bool)
-            {
-                return (bool)value ? "true" : "false";
-            }
-            IFormattable formattable = value as IFormattable;
-            if (formattable != null)
-            {
-                return formattable.ToString(null, CultureInfo.InvariantCulture);
-            }
-            return value.ToString();
         }
     }
 }
