@@ -56,7 +56,11 @@ static class Play
 
     public static string Material(UnitScript ball) => ball.transform.GetChild(0).GetComponent<MeshRenderer>().sharedMaterial.name;
 
-    public static bool Shows(string name) => Program.Look().Contains("  " + name + ":") || Program.Look().Contains("  " + name + "\n");
+    public static bool Shows(string name)
+    {
+        var look = Program.Look();
+        return look.Contains("  " + name + ":") || look.Contains("  " + name + "\n");
+    }
 
     public static string Text(string name)
     {
