@@ -97,10 +97,6 @@ public static class GameScene
 
         var canvas = Rect("Canvas", null, 0, 0, 1080, 1920);
         canvas.gameObject.AddComponent<Canvas>();
-        canvas.gameObject.AddComponent<GraphicRaycaster>();
-        canvas.gameObject.AddComponent<EventSystem>();
-        var detect = canvas.gameObject.AddComponent<CanvasDetectRaycast>();
-        detect.UIRaycast = A.uiRaycast;
         var listeners = new GameObject("Listeners");
         listeners.transform.SetParent(canvas, false);
 
@@ -116,6 +112,11 @@ public static class GameScene
         gameCenter.transform.SetParent(canvas, false);
 
         var m = menuSub.transform;
+        menuSub.gameObject.AddComponent<Canvas>();
+        menuSub.gameObject.AddComponent<GraphicRaycaster>();
+        menuSub.gameObject.AddComponent<EventSystem>();
+        var detect = menuSub.gameObject.AddComponent<CanvasDetectRaycast>();
+        detect.UIRaycast = A.uiRaycast;
         var menuLevel = IntText("MenuLevel", m, "Level {0}", 0, 820, true);
         var tuto = Rect("Tuto", m, 0, 600, 800, 200).gameObject;
         ray.tutoParent = tuto;
@@ -239,7 +240,7 @@ public static class GameScene
         ballList.dayTime = A.dayTime;
         ballList.menuScene = menu;
         ballList.endScene = end;
-        Btn("ShopBack", s, "Back", 0, -850, ballList.BackTypeButton);
+        Btn("ShopBack", s, "Back", 0, -850, ballList.BackTypeButton, ballList.CheckNewIcon);
 
         var sh = shapeList.transform;
         Img("ShapesBackground", sh, 0, 0, 1080, 1920, true);
@@ -312,8 +313,8 @@ public static class GameScene
         Add(click.nomoreBallsEvent, gameOver.OpenScene, goRoutine.OnOpenCanvas);
         Add(detect.OnRaycastFalse, game.OpenScene, ray.CallJuicyGameStart, skipTimer.CallCheckIfRewarded, popup.InstantShrink);
         Add(phase.sceneReloadEvent, percent.ResetVictoryState, percent.UpdateTargetObject, ray.DisplayTutoBossMode, skipTimer.CallCheckIfRewarded);
-        Add(phase.endGameEvent, end.OpenScene, A.shapes.UnlockNextShape, phase.EndGameScoreAndLevel, chestScript.CheckIfDisplayInfos,
-            ballList.CheckNewIcon, () => insta.CheckIfShouldOpen(false), checkNext.DisplayButtons);
+        Add(phase.endGameEvent, end.OpenScene, A.shapes.UnlockNextShape, chestScript.CheckIfDisplayInfos, phase.EndGameScoreAndLevel,
+            ballList.CheckNewIcon, () => insta.CheckIfShouldOpen(false), checkNext.DisplayButtons, showShapes.CheckShow);
         Add(special.invokeOnChange, ballList.RequestNewButtonCreationCheck);
 
         var screens = new[] { menu, game, end, shop, shapes, gameOver };

@@ -1,7 +1,8 @@
 /*
  * The Sample scene: the SDK's sample. A camera tagged MainCamera tinted by CohortBackgroundColor,
  * a canvas with one Button per JalvaTixSample button class (each on an object named after what it
- * does), the best-score and variant-ID labels on Texts, and a turning cube.
+ * does), the best-score and variant-ID labels on Texts, and a turning cube. It turns on the
+ * settings' UseMediationTestSuite, so the mediation-test-suite button shows here.
  */
 using JalvaTixSample;
 using UnityEngine;
@@ -11,6 +12,7 @@ public static class SampleScene
 {
     public static void Build()
     {
+        Juicy.JalvaTix.Settings.UseMediationTestSuite = true;
         GameObject cam = new GameObject("Main Camera");
         cam.tag = "MainCamera";
         cam.transform.position = new Vector3(0f, 0f, -10f);

@@ -30,6 +30,7 @@ public class EndScreenTests
         Assert.True(Play.Open(GameScene.end));
         Assert.Equal("+19 coins", Play.Text("ChestCoins"));
         Assert.Equal(1 + 19, A.coins.runtimeValue);
+        Assert.Contains("coins:20", PlayerPrefs.GetString("STO"));
         Assert.Equal("Next is not interactable", Program.Press("Next"));
         Play.Wait(1.5f);
         Assert.Equal("x3: " + 3 * A.chestBallCounter.runtimeValue, Play.Text("ChestX3"));

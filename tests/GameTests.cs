@@ -24,13 +24,15 @@ public class GameTests
     }
 
     [Fact]
-    public void ATapOffTheUiStartsTheGameAndADragTurnsTheShapeWithoutThrowing()
+    public void ATapOffTheUiStartsTheGameOnceAndADragTurnsTheShapeWithoutThrowing()
     {
-        Play.Boot();
+        Play.Boot(saved: () => A.playerLevel.runtimeValue = 3);
+        Program.Tap(new Vector2(240, 160));
+        Assert.True(Play.Open(GameScene.menu));
         Play.Tap();
         Assert.True(Play.Open(GameScene.game));
         Assert.False(Play.Open(GameScene.menu));
-        Assert.Contains("GameStart : level = 1", Play.Log.ToString());
+        Assert.Contains("GameStart : level = 10", Play.Log.ToString());
 
         var rotation = Raycaster.instance.shapeParent.rotation;
         int balls = A.ballCounter.runtimeValue;
@@ -38,7 +40,12 @@ public class GameTests
         Play.Wait(1);
         Assert.NotEqual(rotation, Raycaster.instance.shapeParent.rotation);
         Assert.Equal(balls, A.ballCounter.runtimeValue);
-        Assert.Single(Play.Log.ToString().Split("GameStart : level").Skip(1));
+
+        Play.Wait(10);
+        Assert.True(Play.Shows("Skip"));
+        Program.Tap(new Vector2(900, 140));
+        Play.Tap();
+        Assert.Equal(1, Play.Count("GameStart : level"));
     }
 
     [Fact]

@@ -67,14 +67,10 @@ public class SampleTests
     public void TheMediationAndPrivacyButtonsFollowTheSettingsAndConsent()
     {
         Boot();
-        Assert.Equal("no such object: MediationTestSuite", Program.Press("MediationTestSuite"));
-        Play.Press("PrivacySettings");
-        Assert.Contains("Consent: privacy settings open", Play.Log.ToString());
-
-        Play.Boot(scene: "Sample", settle: false);
-        JalvaTix.Settings.UseMediationTestSuite = true;
-        Play.Wait(0.5f);
         Play.Press("MediationTestSuite");
+        Play.Press("PrivacySettings");
+        Assert.Contains("Ads: mediation test suite open", Play.Log.ToString());
+        Assert.Contains("Consent: privacy settings open", Play.Log.ToString());
     }
 
     [Fact]

@@ -20,6 +20,7 @@ public class ShopTests
     public void CoinsLowerALockedSkinsPriceUntilItUnlocksThenItIsSelectedAndBackGoesToTheEndScreen()
     {
         EndBossLevel(2, coins: 1);
+        Assert.True(Showing("NewEnd"));
         Play.Press("EndShop");
         Assert.True(Play.Open(GameScene.shop));
         Assert.Equal(5, Object.FindObjectsOfType<UI_Button_Skin>().Length);
@@ -37,6 +38,7 @@ public class ShopTests
 
         Play.Press("ShopBack");
         Assert.True(Play.Open(GameScene.end));
+        Assert.False(Showing("NewEnd"));
         Play.Press("Next");
         Play.Wait(4);
         Assert.Contains(Object.FindObjectsOfType<PlayerSphereScript>(), b => b.name == "Ball_Stripes(Clone)");
@@ -132,9 +134,14 @@ public class ShopTests
         Program.Drag(new Vector2(540, 700), new Vector2(540, 1300));
         Assert.True(content.anchoredPosition.y > 0);
 
-        Play.Boot(saved: () => A.playerLevel.runtimeValue = 5, keepSaves: true);
+        Play.Press("ShapesBack");
+        A.playerLevel.runtimeValue = 5;
+        Play.Press("Next");
+        Play.Wait(4);
         Play.WinPart();
         Play.ThrowFinishingBall();
+        Assert.True(Play.Open(GameScene.end));
         Assert.Equal(new[] { true, true, true, false }, A.shapeUnlocks.Select(u => u.runtimeValue));
+        Play.Press("Shapes");
     }
 }
