@@ -6,7 +6,7 @@ using SN = System.Numerics;
 
 namespace UnityEngine
 {
-    public partial struct Vector2
+    public struct Vector2
     {
         public float x, y;
 
@@ -19,7 +19,7 @@ namespace UnityEngine
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0f);
     }
 
-    public partial struct Vector3 : IEquatable<Vector3>
+    public struct Vector3 : IEquatable<Vector3>
     {
         public float x, y, z;
 
@@ -82,7 +82,7 @@ namespace UnityEngine
         public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
     }
 
-    public partial struct Quaternion : IEquatable<Quaternion>
+    public struct Quaternion : IEquatable<Quaternion>
     {
         public float x, y, z, w;
 
@@ -156,7 +156,7 @@ namespace UnityEngine
         public override int GetHashCode() => x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1);
     }
 
-    public static partial class Mathf
+    public static class Mathf
     {
         public const float PI = MathF.PI;
         public const float Epsilon = float.Epsilon;
@@ -195,7 +195,7 @@ namespace UnityEngine
         public static float Cos(float f) => MathF.Cos(f);
     }
 
-    public static partial class Random
+    public static class Random
     {
         static System.Random generator = new System.Random();
 
@@ -221,7 +221,7 @@ namespace UnityEngine
         }
     }
 
-    public partial struct Color : IEquatable<Color>
+    public struct Color : IEquatable<Color>
     {
         public float r, g, b, a;
 
@@ -247,7 +247,7 @@ namespace UnityEngine
         public override string ToString() => string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
     }
 
-    public static partial class ColorUtility
+    public static class ColorUtility
     {
         static int ToByte(float c) => (int)MathF.Round(Mathf.Clamp01(c) * 255f);
 
@@ -267,7 +267,7 @@ namespace UnityEngine
         }
     }
 
-    public partial struct GradientColorKey
+    public struct GradientColorKey
     {
         public Color color;
         public float time;
@@ -275,7 +275,7 @@ namespace UnityEngine
         public GradientColorKey(Color col, float time) { color = col; this.time = time; }
     }
 
-    public partial struct GradientAlphaKey
+    public struct GradientAlphaKey
     {
         public float alpha;
         public float time;
@@ -284,7 +284,7 @@ namespace UnityEngine
     }
 
     [Serializable]
-    public partial class Gradient
+    public class Gradient
     {
         public GradientColorKey[] colorKeys = { new GradientColorKey(Color.white, 0f), new GradientColorKey(Color.white, 1f) };
         public GradientAlphaKey[] alphaKeys = { new GradientAlphaKey(1f, 0f), new GradientAlphaKey(1f, 1f) };
@@ -326,7 +326,7 @@ namespace UnityEngine
         }
     }
 
-    public partial struct Rect
+    public struct Rect
     {
         public float x, y, width, height;
 
@@ -335,7 +335,7 @@ namespace UnityEngine
         public bool Contains(Vector2 p) => p.x >= x && p.x < x + width && p.y >= y && p.y < y + height;
     }
 
-    public partial struct Ray
+    public struct Ray
     {
         Vector3 rayOrigin, rayDirection;
 

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public partial class Object
+    public class Object
     {
         string objectName = "";
         internal bool destroyed;
@@ -38,7 +38,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object => Cloner.Instantiate(original, null, false, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Cloner.Instantiate(original, parent, false, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Cloner.Instantiate(original, null, true, (position, rotation));
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => Cloner.Instantiate(original, parent, true, (position, rotation));
 
         public static void DontDestroyOnLoad(Object target)
@@ -62,7 +61,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed partial class GameObject : Object
+    public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool isAsset, keptOnLoad;
@@ -71,8 +70,6 @@ namespace UnityEngine
         public string tag = "Untagged";
 
         public Transform transform { get; internal set; }
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name, params Type[] componentTypes)
         {
@@ -124,15 +121,6 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
-            if (type == typeof(RectTransform) && !(transform is RectTransform))
-            {
-                var rect = new RectTransform();
-                rect.TakeOver(transform);
-                components[components.IndexOf(transform)] = rect;
-                rect.gameObject = this;
-                transform = rect;
-                return rect;
-            }
             var c = (Component)Activator.CreateInstance(type, true);
             Serialization.FillDefaults(c);
             Attach(c);
@@ -184,17 +172,14 @@ namespace UnityEngine
         public bool CompareTag(string value) => tag == value;
     }
 
-    public partial class Component : Object
+    public class Component : Object
     {
         internal bool awoken, enabledSent, started;
 
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
-        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
@@ -203,7 +188,7 @@ namespace UnityEngine
         internal bool IsLive => !destroyed && !gameObject.isAsset && gameObject.activeInHierarchy && (!(this is Behaviour b) || b.enabled);
     }
 
-    public partial class Behaviour : Component
+    public class Behaviour : Component
     {
         bool isEnabled = true;
 
@@ -217,11 +202,9 @@ namespace UnityEngine
                 Runtime.EnabledChanged(this);
             }
         }
-
-        public bool isActiveAndEnabled => isEnabled && gameObject.activeInHierarchy;
     }
 
-    public partial class MonoBehaviour : Behaviour
+    public class MonoBehaviour : Behaviour
     {
         public static void print(object message) => Debug.Log(message);
 
@@ -240,15 +223,10 @@ namespace UnityEngine
 
         public void StopCoroutine(string methodName) => Runtime.StopCoroutines(this, methodName);
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null) routine.stopped = true;
-        }
-
         public void StopAllCoroutines() => Runtime.StopCoroutines(this, null);
     }
 
-    public partial class ScriptableObject : Object
+    public class ScriptableObject : Object
     {
         public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
 

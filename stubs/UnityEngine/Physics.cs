@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public partial struct LayerMask
+    public struct LayerMask
     {
         public int value;
         public static implicit operator int(LayerMask mask) => mask.value;
@@ -44,7 +44,6 @@ namespace UnityEngine
         public Vector3 point;
         public float distance;
         public Collider collider;
-        public Transform transform => collider != null ? collider.transform : null;
     }
 
     public static class Physics

@@ -9,14 +9,12 @@ namespace UnityEngine
     {
         public static float deltaTime => 1f / 60f;
         public static float time => (float)Runtime.Now;
-        public static int frameCount => Runtime.frame;
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
         public TouchPhase phase;
     }

@@ -48,33 +48,14 @@ namespace UnityEngine
         public Shader shader;
 
         public Material(Shader shader) { this.shader = shader; }
-
-        public Material(Material source)
-        {
-            shader = source.shader;
-            color = source.color;
-            name = source.name;
-        }
     }
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         public Material sharedMaterial;
-
-        public Material material
-        {
-            get => sharedMaterial;
-            set => sharedMaterial = value;
-        }
     }
 
     public class MeshRenderer : Renderer { }
-
-    public class MeshFilter : Component
-    {
-        public Mesh sharedMesh;
-    }
 
     public class Texture2D : Object
     {
@@ -84,10 +65,7 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite();
     }
 
     public enum ParticleSystemSimulationSpace { Local, World, Custom }

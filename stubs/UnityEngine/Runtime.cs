@@ -8,7 +8,7 @@ using System.Reflection;
 namespace UnityEngine
 {
     // The host surface: the only members that the real engine lacks. The start program and the tests drive the engine here.
-    public static partial class EngineHost
+    public static class EngineHost
     {
         public static string PersistentDataPath
         {

@@ -5,24 +5,13 @@ namespace UnityEngine
 {
     public enum Space { World, Self }
 
-    public partial class Transform : Component
+    public class Transform : Component
     {
         internal Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
         public Vector3 localPosition;
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
-
-        internal void TakeOver(Transform old)
-        {
-            localPosition = old.localPosition;
-            localRotation = old.localRotation;
-            localScale = old.localScale;
-            parentTransform = old.parentTransform;
-            if (parentTransform != null) parentTransform.children[parentTransform.children.IndexOf(old)] = this;
-            children.AddRange(old.children);
-            foreach (var child in children) child.parentTransform = this;
-        }
 
         internal IEnumerable<GameObject> Hierarchy()
         {
@@ -80,17 +69,10 @@ namespace UnityEngine
             set => rotation = Quaternion.Euler(value);
         }
 
-        public Vector3 localEulerAngles
-        {
-            get => localRotation.eulerAngles;
-            set => localRotation = Quaternion.Euler(value);
-        }
-
         public Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
 
         public Vector3 up => rotation * Vector3.up;
         public Vector3 right => rotation * Vector3.right;
-        public Vector3 forward => rotation * Vector3.forward;
 
         public Vector3 TransformPoint(Vector3 point)
         {
@@ -120,7 +102,7 @@ namespace UnityEngine
         public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self) => Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
     }
 
-    public partial class RectTransform : Transform
+    public class RectTransform : Transform
     {
         public Vector2 sizeDelta = new Vector2(100, 100);
 

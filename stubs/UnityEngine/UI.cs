@@ -21,8 +21,6 @@ namespace UnityEngine.Events
                 copy.listeners.Add(d.Target is Object t && map.TryGetValue(t, out var mapped) ? Delegate.CreateDelegate(d.GetType(), mapped, d.Method) : d);
             return copy;
         }
-
-        public void RemoveAllListeners() => listeners.Clear();
     }
 
     [Serializable]
