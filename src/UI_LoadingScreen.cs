@@ -1,6 +1,5 @@
 /*
- * The loading overlay. InstantOpenLoading shows it and CloseLoading hides it; both do nothing when
- * the scene has no loading screen.
+ * The loading overlay. InstantOpenLoading shows it and CloseLoading hides it.
  */
 using UnityEngine;
 
@@ -15,17 +14,11 @@ public class UI_LoadingScreen : MonoBehaviour
 
     public static void InstantOpenLoading()
     {
-        if (instance != null)
-        {
-            instance.gameObject.SetActive(true);
-        }
+        instance.gameObject.SetActive(true);
     }
 
     public static void CloseLoading()
     {
-        if (instance != null)
-        {
-            instance.gameObject.SetActive(false);
-        }
+        instance.gameObject.SetActive(false);
     }
 }

@@ -57,16 +57,14 @@ public static class Program
     }
 
     /// <summary>$SAVE_DIR if set, else BallShapeGame in the local application data folder
-    /// (~/.local/share on Linux), else ./saves. The folder is created.</summary>
+    /// (~/.local/share on Linux). The folder is created.</summary>
     public static string SaveFolder()
     {
         string dir = Environment.GetEnvironmentVariable("SAVE_DIR");
         if (string.IsNullOrEmpty(dir))
         {
-            string data = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-            dir = string.IsNullOrEmpty(data)
-                ? Path.Combine(Directory.GetCurrentDirectory(), "saves")
-                : Path.Combine(data, "BallShapeGame");
+            string data = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.DoNotVerify);
+            dir = Path.Combine(data, "BallShapeGame");
         }
         Directory.CreateDirectory(dir);
         return dir;

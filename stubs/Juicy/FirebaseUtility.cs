@@ -13,10 +13,7 @@ namespace Juicy
         {
             Task.Run(() =>
             {
-                if (callback != null)
-                {
-                    callback(true);
-                }
+                callback(true);
             });
         }
     }

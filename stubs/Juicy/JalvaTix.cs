@@ -15,8 +15,6 @@ namespace Juicy
 {
     public static class JalvaTix
     {
-        private static JalvaTixSettings settings;
-
         private static Cohort cohort;
         private static readonly List<Action<Cohort>> setCohortListeners = new List<Action<Cohort>>();
         private static readonly List<Action> removeAdsListeners = new List<Action>();
@@ -27,24 +25,9 @@ namespace Juicy
         public static int BestScore { get; private set; }
 
         /// <summary>
-        /// The settings asset that the start hands over. Without one, empty settings are made.
+        /// The settings asset that the start hands over.
         /// </summary>
-        public static JalvaTixSettings Settings
-        {
-            get
-            {
-                if (settings == null)
-                {
-                    JalvaTixLog.LogWarning("JalvaTix : no settings were handed over, empty settings are used");
-                    settings = ScriptableObject.CreateInstance<JalvaTixSettings>();
-                }
-                return settings;
-            }
-            set
-            {
-                settings = value;
-            }
-        }
+        public static JalvaTixSettings Settings { get; set; }
 
         public static void Reset()
         {

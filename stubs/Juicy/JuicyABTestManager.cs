@@ -19,11 +19,6 @@ namespace Juicy
             DontDestroyOnLoad(gameObject);
 
             global::DraneVan.ABTestManagerBase abTestManagerBase = GetComponent<global::DraneVan.ABTestManagerBase>();
-            if (abTestManagerBase == null)
-            {
-                JalvaTixLog.LogWarning("JuicyABTestManager : no ABTestManagerBase on " + gameObject.name);
-                return;
-            }
             abTestManagerBase.Plug(this);
         }
 

@@ -47,10 +47,7 @@ namespace Juicy.DraneVan
 
         public static void NotifyRewardedOpportunity(Action<bool> onAnswer)
         {
-            if (onAnswer != null)
-            {
-                onAnswer(Online);
-            }
+            onAnswer(Online);
         }
 
         public static void ShowRewarded(Action<bool> onEnd)
@@ -64,10 +61,7 @@ namespace Juicy.DraneVan
                 Debug.Log("Ads: no rewarded video (offline)");
             }
 
-            if (onEnd != null)
-            {
-                onEnd(Online);
-            }
+            onEnd(Online);
         }
 
         public static void ShowMediationTestSuite()
