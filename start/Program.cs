@@ -70,13 +70,14 @@ public static class Program
         return dir;
     }
 
-    /// <summary>Resets the engine and the SDK (keeping the save folder), builds the assets,
+    /// <summary>Resets the engine, the SDK and Remote Config (keeping the save folder), builds the assets,
     /// registers Loading (index 0), Game and Sample, and loads Loading, whose
     /// LoadSceneWhenCohortSet then loads sceneName. Runs no frame.</summary>
     public static void Boot(string sceneName)
     {
         EngineHost.Reset();
         Juicy.JalvaTix.Reset();
+        Firebase.RemoteConfig.FirebaseRemoteConfig.Reset();
         EngineHost.BuildAssets(GameAssets.Build);
         EngineHost.RegisterScene("Loading", () => LoadingScene.Build(sceneName));
         EngineHost.RegisterScene("Game", GameScene.Build);

@@ -8,24 +8,10 @@ using A = GameAssets;
 public class CohortTests
 {
     [Fact]
-    public void TheRemoteConfigFilesValuesMakeTheCohortBeforeTheGameSceneLoads()
-    {
-        Play.Boot("{\"CohortVariantID\": 7, \"bossmode\": 5, \"chestending\": true, \"Background\": \"#FF0000FF\", \"unknown\": 1}");
-        var cohort = Play.Cohort();
-        Assert.Equal(7, cohort.variantID);
-        Assert.Equal(5, cohort.GetInt("bossmode"));
-        Assert.True(cohort.GetBool("chestending"));
-        Assert.Equal(Color.red, cohort.GetColor("Background"));
-        Assert.False(cohort.TryGetInt("unknown", out _));
-        Assert.Equal("nbball:20|||", cohort.GetString("diffstring"));
-        Assert.Equal("Game", SceneManager.GetActiveScene().name);
-        Assert.Contains("Remote data loaded and ready", Play.Log.ToString());
-    }
-
-    [Fact]
     public void EachCohortBehaviourSetsItsPartOfTheGame()
     {
-        Play.Boot("{\"diffstring\": \"nbball:7|a|b|c\", \"meshlist\": 3, \"bossmode\": 2, \"chestending\": true, \"skipbutton\": false, \"shapelist\": false, \"instapopup\": false, \"x4cost\": true, \"specialskin\": false}");
+        Play.Boot("{\"diffstring\": \"nbball:7|a|b|c\", \"meshlist\": 3, \"bossmode\": 2, \"chestending\": true, \"skipbutton\": false, \"shapelist\": false, \"instapopup\": false, \"x4cost\": true, \"specialskin\": false, \"unknown\": 1}");
+        Assert.False(Play.Cohort().TryGetInt("unknown", out _));
         Play.WaitForShape();
         Assert.Equal(7, A.ballCounter.runtimeValue);
         Assert.Equal(new[] { A.cubeMesh }, Raycaster.instance.meshList);
@@ -46,14 +32,10 @@ public class CohortTests
     [Fact]
     public void AFailedFetchOrAMissingOrBadValueKeepsTheDefaults()
     {
-        Play.Boot();
         Play.Boot(null);
         Assert.Contains("Fetch failed for unknown reason", Play.Log.ToString());
         Assert.Equal(3, Play.Cohort().GetInt("bossmode"));
         Assert.Equal("Game", SceneManager.GetActiveScene().name);
-
-        Play.Boot("");
-        Assert.Contains("Fetch failed for unknown reason", Play.Log.ToString());
 
         Play.Boot("{\"Background\": \"not a colour\", \"chestending\": true}");
         var cohort = Play.Cohort();

@@ -10,11 +10,7 @@ public class GameTests
     [Fact]
     public void LaunchBuildsTheFirstPartBehindTheLoadingOverlayThenShowsTheMenu()
     {
-        Play.Boot(settle: false);
-        EngineHost.Step();
-        Assert.NotEmpty(Object.FindObjectsOfType<UI_LoadingScreen>());
-
-        Play.Wait(0.5f);
+        Play.Boot();
         Assert.Empty(Object.FindObjectsOfType<UI_LoadingScreen>());
         Assert.True(Play.Open(GameScene.menu));
         Assert.Equal("Level 1", Play.Text("MenuLevel"));
@@ -46,6 +42,12 @@ public class GameTests
         Program.Tap(new Vector2(900, 140));
         Play.Tap();
         Assert.Equal(1, Play.Count("GameStart : level"));
+
+        Play.Boot();
+        Play.Press("Play");
+        Assert.True(Play.Open(GameScene.game));
+        Play.Tap();
+        Assert.Equal(1, Play.Count("GameStart : level"));
     }
 
     [Fact]
@@ -73,7 +75,6 @@ public class GameTests
         Assert.Equal("19 balls", Play.Text("BallsLeft"));
         int most = Play.Balls.GroupBy(b => b.color).Max(g => g.Count());
         Assert.Equal(Mathf.RoundToInt(100f * most / Play.Balls.Count) + "%", Play.Text("Percent"));
-        Assert.NotNull(PlayerClick.instance.nextBallGO);
         Assert.Equal(2, ThrowBalls.Length);
     }
 

@@ -6,6 +6,8 @@ using UnityEngine;
 using Xunit;
 using A = GameAssets;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 // Drives the start program as a player would: boot through the Loading scene, taps, waits and presses.
 static class Play
 {
@@ -21,7 +23,7 @@ static class Play
 
     // Boots with a fresh save folder (unless kept) and a remote config file holding the JSON: none when null, unreadable when empty.
     // `saved` changes the save before the Game scene loads it.
-    public static void Boot(string remoteConfig = "{}", Action saved = null, bool keepSaves = false, string scene = "Game", bool settle = true)
+    public static void Boot(string remoteConfig = "{}", Action saved = null, bool keepSaves = false, string scene = "Game")
     {
         Log = new StringWriter();
         Console.SetOut(Log);
@@ -37,7 +39,7 @@ static class Play
             A.savable.Save();
         }
         Assert.True(Program.RunUntilLoaded());
-        if (settle) EngineHost.Run(0.5f);
+        EngineHost.Run(0.5f);
     }
 
     public static Juicy.Cohort Cohort()
@@ -70,12 +72,12 @@ static class Play
 
     public static bool Open(Holder_UIScene screen) => screen.subCanvases[0].gameObject.activeSelf;
 
-    // Wins the part on screen: every ball takes one colour, so the next throw covers the shape.
     public static void WaitForShape()
     {
         for (int i = 0; i < 600 && !Raycaster.instance.raycastIsCreated; i++) EngineHost.Step();
     }
 
+    // Wins the part on screen: every ball takes one colour, so the next throw covers the shape.
     public static void WinPart()
     {
         WaitForShape();

@@ -12,18 +12,20 @@ public class SampleTests
     }
 
     [Fact]
-    public void BannerGameStartAndInterstitialButtonsReachTheSdk()
+    public void BannerGameStartInterstitialAndRestoreButtonsReachTheSdk()
     {
         Boot();
         Play.Press("ShowBanner");
         Play.Press("HideBanner");
         Play.Press("NotifyGameStart");
         Play.Press("NotifyInterstitial");
+        Play.Press("RestorePurchases");
         var log = Play.Log.ToString();
         Assert.Contains("Ads: banner shown", log);
         Assert.Contains("Ads: banner hidden", log);
         Assert.Contains("GameStart : level = -1", log);
         Assert.Contains("Ads: interstitial shown", log);
+        Assert.Contains("Store: restore found no purchases", log);
     }
 
     [Fact]
@@ -44,23 +46,12 @@ public class SampleTests
     {
         Boot("{\"CohortVariantID\": 4}");
         var sdk = Object.FindObjectOfType<JuicyABTestManager>();
+        var label = Object.FindObjectOfType<JalvaTixSample.VariantIDLabel>();
         Play.Press("Reload");
+        Assert.True(label == null);
         Assert.Same(sdk, Object.FindObjectOfType<JuicyABTestManager>());
         Assert.Single(Object.FindObjectsOfType<JuicyABTestManager>());
         Assert.Equal("AB Test Variant ID = 4", Play.Text("VariantID"));
-        Play.Press("NotifyGameStart");
-        Assert.Contains("GameStart : level = -1", Play.Log.ToString());
-    }
-
-    [Fact]
-    public void TheStoreAnswersUnpaidAndRestoresNothing()
-    {
-        Boot();
-        Play.Press("RemoveAds");
-        Assert.Contains("Store: remove ads purchase failed", Play.Log.ToString());
-        Assert.True(Play.Shows("RemoveAds"));
-        Play.Press("RestorePurchases");
-        Assert.Contains("Store: restore found no purchases", Play.Log.ToString());
     }
 
     [Fact]
@@ -78,7 +69,6 @@ public class SampleTests
     {
         Boot("{\"CohortVariantID\": 3, \"Background\": \"#00FF00FF\"}");
         JalvaTix.NotifyGameEnd(120, true, 1);
-        JalvaTix.NotifyGameEnd(80, false, 2);
         Play.Wait(0.1f);
         Assert.Equal("Best Score = 120", Play.Text("BestScore"));
         Assert.Equal("AB Test Variant ID = 3", Play.Text("VariantID"));

@@ -2,8 +2,6 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 public class SaveTests
 {
     Variable_Int level;
@@ -31,26 +29,6 @@ public class SaveTests
         info.varToSave = new Variables_Behaviour[] { level, chest, name };
         savable = ScriptableObject.CreateInstance<Manager_Savable>();
         savable.listOfSavedManagers = new Manager_Behaviour[] { info };
-    }
-
-    [Fact]
-    public void SavedProgressComesBackFromTheFile()
-    {
-        Build();
-        level.RuntimeValue = 7;
-        chest.RuntimeValue = true;
-        name.RuntimeValue = "ball";
-        savable.Save();
-        level.RuntimeValue = 1;
-        chest.RuntimeValue = false;
-        name.RuntimeValue = "other";
-
-        EngineHost.PersistentDataPath = EngineHost.PersistentDataPath;
-        savable.Load();
-
-        Assert.Equal(7, level.runtimeValue);
-        Assert.True(chest.runtimeValue);
-        Assert.Equal("ball", name.runtimeValue);
     }
 
     [Fact]

@@ -81,6 +81,14 @@ namespace Firebase.RemoteConfig
             return true;
         }
 
+        /// <summary>Drops the fetched and active values, as a new run of the app has none. The start's
+        /// Boot calls it.</summary>
+        public static void Reset()
+        {
+            active = new Dictionary<string, string>();
+            fetched = null;
+        }
+
         public static ConfigValue GetValue(string key) =>
             new ConfigValue(active.TryGetValue(key, out var text) || defaults.TryGetValue(key, out text) ? text : "");
 

@@ -4,7 +4,7 @@
  * AnalyticsManagerBase with the game's duration and the count of games ended, and BestScore is the
  * highest score seen. Ads go to AdsStandIn, purchases to StoreStandIn and privacy to
  * ConsentStandIn. Remove-ads listeners are called only when the store delivers. Reset clears it
- * all for tests; the game never calls it.
+ * all; the start's Boot calls it, and the game never does.
  */
 using System;
 using System.Collections.Generic;

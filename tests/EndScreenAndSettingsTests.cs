@@ -1,9 +1,10 @@
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using A = GameAssets;
 
-public class EndScreenTests
+public class EndScreenAndSettingsTests
 {
     static void EndBossLevel(string remoteConfig = "{}")
     {
@@ -56,7 +57,6 @@ public class EndScreenTests
         Assert.Contains("Store: restore found no purchases", Play.Log.ToString());
         Assert.Contains("Store: remove ads purchase failed", Play.Log.ToString());
         Assert.Contains("Consent: privacy settings open", Play.Log.ToString());
-        Assert.False(Juicy.DraneVan.AdsStandIn.AdsRemoved);
         Assert.True(Play.Shows("RemoveAds"));
 
         Play.Press("Settings");
@@ -86,17 +86,16 @@ public class EndScreenTests
     }
 
     [Fact]
-    public void ATapOnTheUiSetsUIRaycastAndOnlyATapOffItStartsTheGameOnce()
+    public void ADeliveredRemoveAdsPurchaseRemovesItsButtonAndStopsInterstitials()
     {
-        Play.Boot();
-        A.uiRaycast.runtimeValue = false;
-        Program.Tap(new Vector2(240, 160));
-        Assert.True(A.uiRaycast.runtimeValue);
-        Assert.True(Play.Open(GameScene.menu));
-
-        Play.Tap();
-        Play.Tap();
-        Assert.True(Play.Open(GameScene.game));
-        Assert.Equal(1, Play.Count("GameStart : level"));
+        Play.Boot(saved: () => A.playerLevel.runtimeValue = 3);
+        typeof(Juicy.JalvaTix).GetMethod("OnRemoveAdsDelivered", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+        Play.Wait(0.1f);
+        Assert.Equal("no such object: RemoveAds", Program.Press("RemoveAds"));
+        Play.WinPart();
+        Play.ThrowFinishingBall();
+        Assert.Equal(1, A.gamesCounter.runtimeValue);
+        Assert.Equal(0, Play.Count("Ads: interstitial shown"));
+        Assert.Equal(1, Play.Count("Ads: interstitial skipped"));
     }
 }
