@@ -1,4 +1,7 @@
-using UnityEngine;
+/*
+ * The serializable UnityEvents that the scripts keep as fields: one with no argument and one each
+ * for a bool, int, float and string.
+ */
 using UnityEngine.Events;
 
 [System.Serializable]

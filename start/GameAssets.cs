@@ -1,3 +1,9 @@
+/*
+ * The assets that the engine would load before any scene: the Variable_*, Manager_*, Holder_Haptic
+ * and JalvaTixSettings objects (with the default cohort), the placeholder shape meshes (a sphere
+ * of evenly spread points and a cube's surface grid), the colour-scheme materials named after
+ * their colour, blank sprites, and the prefabs of the balls, particles, list buttons and level dots.
+ */
 using System.Collections.Generic;
 using Juicy;
 using TMPro;

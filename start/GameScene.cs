@@ -1,3 +1,10 @@
+/*
+ * The Game scene: the camera axis and camera, Raycaster, PlayerClick (before the cohort
+ * behaviours, which write into it), Phase_Manager, the input, the launcher and the Cohort_*
+ * behaviours, then a canvas holding the screens (menu, game, end, shop, shapes, game over), the
+ * Instagram pop-up and the loading overlay. The menu panel holds the CanvasDetectRaycast that
+ * starts the game on a tap off its UI. The joins between them are UnityEvents, added last.
+ */
 using JalvaTixSample;
 using TMPro;
 using UnityEngine;

@@ -270,8 +270,9 @@ public static class Program
         return "\"" + (s ?? "").Replace("\n", "\\n") + "\"";
     }
 
-    /// <summary>Every scene object, inactive ones included, in hierarchy order: the roots of the
-    /// active components, each followed by its children depth first.</summary>
+    /// <summary>The scene objects in hierarchy order: the roots of the active components, each
+    /// followed by all its children (inactive ones included) depth first. An inactive root and
+    /// its children are not listed.</summary>
     private static List<GameObject> AllObjects()
     {
         List<Transform> roots = new List<Transform>();
