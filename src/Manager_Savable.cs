@@ -23,7 +23,7 @@ public class Manager_Savable : ScriptableObject
         var a = new List<string>();
         for (int i = 0; i < listOfSavedManagers.Length; i++)
         {
-            a.Add(string.Format(listOfSavedManagers[i].managerName + ">" + listOfSavedManagers[i].WriteSaveString()));
+            a.Add(string.Format("{0}>{1}", listOfSavedManagers[i].managerName, listOfSavedManagers[i].WriteSaveString()));
         }
         return string.Join("[",a.ToArray());
     }
@@ -41,7 +41,7 @@ public class Manager_Savable : ScriptableObject
         var b = _toInject.Split('[');
         foreach (var item in b)
         {
-            var q = item.Split('>');
+            var q = item.Split('>', 2);
             for (int i = 0; i < listOfSavedManagers.Length; i++)
             {
                 if (q[0] == listOfSavedManagers[i].managerName)

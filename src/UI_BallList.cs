@@ -201,7 +201,7 @@ public class UI_BallList : UI_SubCanvas
 
     public void CheckTime()
     {
-        int _day = System.DateTime.Now.Day;
+        int _day = (int)(System.DateTime.Now.Ticks / TimeSpan.TicksPerDay);
         int _time = System.DateTime.Now.Hour * 3600 + System.DateTime.Now.Minute * 60;
         _time += System.DateTime.Now.Second;
 
@@ -247,7 +247,7 @@ public class UI_BallList : UI_SubCanvas
 
     void UnlockBall()
     {
-        dayTime.runtimeValue = System.DateTime.Now.Day;
+        dayTime.runtimeValue = (int)(System.DateTime.Now.Ticks / TimeSpan.TicksPerDay);
         int _time = System.DateTime.Now.Hour * 3600;
         _time -= 3600;
         _time += System.DateTime.Now.Minute * 60;
@@ -260,8 +260,9 @@ public class UI_BallList : UI_SubCanvas
             {
                 managerSkin.listOfAllSkins[i].relatedVar.runtimeValue = 0;
                 OpenSub();
-                listOfAllButts[i].CulikuEffetto();
-                listOfAllButts[i].RefreshGraphics();
+                UI_Button_Skin _butt = listOfAllButts.Find(b => b.skinNumber == i);
+                _butt.CulikuEffetto();
+                _butt.RefreshGraphics();
                 break;
             }
         }

@@ -66,7 +66,7 @@ public class Variable_String : Variables_Behaviour
     }
     public override void ReadSaveString(string _saveString)
     {
-        var a = _saveString.Split(':');
+        var a = _saveString.Split(':', 2);
         if(a[0] == variableName)
         {
             if (a[1] != null)

@@ -45,4 +45,17 @@ public class SaveTests
         Assert.True(chest.runtimeValue);
         Assert.Equal("saved", name.runtimeValue);
     }
+
+    [Fact]
+    public void AStringHoldingBracesColonsAndArrowsSavesAndLoadsWhole()
+    {
+        Build();
+        name.RuntimeValue = "{a}:b>c";
+        savable.Save();
+        name.RuntimeValue = "";
+
+        savable.Load();
+
+        Assert.Equal("{a}:b>c", name.runtimeValue);
+    }
 }

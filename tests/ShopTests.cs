@@ -73,6 +73,12 @@ public class ShopTests
         Play.Press("ShopBack");
         Play.Press("Shop");
         Assert.Equal("CONNECTION ERROR", Play.Text("RewardedBallLabel"));
+
+        // With the hidden special skin ahead of the skins for sale, the reward still refreshes its own skin's button.
+        Play.Boot("{\"specialskin\": false}", () => { var s = A.skins.listOfAllSkins; (s[1], s[4]) = (s[4], s[1]); });
+        Play.Press("Shop");
+        Play.Press("RewardedBall");
+        Assert.False(Object.FindObjectsOfType<UI_Button_Skin>().Single(b => b.relatedSkin.relatedVar == A.skinPrices[2]).counterText.enabled);
     }
 
     [Fact]

@@ -71,8 +71,8 @@ namespace DraneVan
         private void OnFirebaseInitialisationComplete (bool success)
         {
             JalvaTixLog.Log ("FirebaseRemoteConfigManager : OnInitialisationComplete : success = " + success);
-            doDelayedTaskAfterFirebaseInitialisationNextFrame = true;
             firebaseInitialisationSuccess = success;
+            doDelayedTaskAfterFirebaseInitialisationNextFrame = true;
         }
 
         private void DelayedTaskAfterFirebaseInitialisationComplete (bool success)
