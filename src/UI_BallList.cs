@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Collections.Generic;
 using UnityEngine;
 using TMPro;
 using UnityEngine.UI;
@@ -234,7 +233,7 @@ public class UI_BallList : UI_SubCanvas
 
     public void ShowReward()
     {
-        JalvaTix.ShowRewarded(new Action<bool>(OnRewardedEnd));
+        JalvaTix.ShowRewarded(OnRewardedEnd);
     }
 
     public void OnRewardedEnd(bool _state)
@@ -261,7 +260,7 @@ public class UI_BallList : UI_SubCanvas
                 managerSkin.listOfAllSkins[i].relatedVar.runtimeValue = 0;
                 OpenSub();
                 UI_Button_Skin _butt = listOfAllButts.Find(b => b.skinNumber == i);
-                _butt.CulikuEffetto();
+                _butt.ClickEffect();
                 _butt.RefreshGraphics();
                 break;
             }

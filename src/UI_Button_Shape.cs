@@ -12,7 +12,7 @@ public class UI_Button_Shape : MonoBehaviour
     public Image skinSprite;
     public UI_ShapeList currentShapeList;
     public Color[] stateColors;
-    public Gradient unloCkGrad;
+    public Gradient unlockGrad;
     public GameObject[] objToEnableOnClick;
     public TextMeshProUGUI interDotText;
     public TextMeshProUGUI newText;

@@ -11,7 +11,7 @@ public class UI_Button_Skin : MonoBehaviour
     public Image specialIcon;
     public UI_BallList currentBallList;
     public Color[] stateColors;
-    public Gradient unloCkGrad;
+    public Gradient unlockGrad;
     public GameObject[] objToEnableOnClick;
     int objRotation;
     public void SetupButton(UI_BallList _ballList, int _number, Skin_Data _data)
@@ -36,7 +36,7 @@ public class UI_Button_Skin : MonoBehaviour
         }
         else
         {
-            selectedSprite.color = unloCkGrad.Evaluate(Mathf.InverseLerp(1, 20, relatedSkin.relatedVar.runtimeValue));
+            selectedSprite.color = unlockGrad.Evaluate(Mathf.InverseLerp(1, 20, relatedSkin.relatedVar.runtimeValue));
             counterText.text = string.Format("{0}", relatedSkin.relatedVar.runtimeValue);
         }
         
@@ -65,7 +65,7 @@ public class UI_Button_Skin : MonoBehaviour
             {
                 counterText.text = string.Format("{0}", relatedSkin.relatedVar.runtimeValue);
                 skinSprite.enabled = false;
-                selectedSprite.color = unloCkGrad.Evaluate(Mathf.InverseLerp(1, 20, relatedSkin.relatedVar.runtimeValue));
+                selectedSprite.color = unlockGrad.Evaluate(Mathf.InverseLerp(1, 20, relatedSkin.relatedVar.runtimeValue));
                 specialIcon.enabled = false;
             }
             else
@@ -99,7 +99,7 @@ public class UI_Button_Skin : MonoBehaviour
                     currentBallList.playerCoinVar.RuntimeValue--;
                     currentBallList.AdaptPlayerCoinText();
                     RefreshGraphics();
-                    CulikuEffetto();
+                    ClickEffect();
                 }
             }
             else
@@ -112,7 +112,7 @@ public class UI_Button_Skin : MonoBehaviour
         
     }
 
-    public void CulikuEffetto()
+    public void ClickEffect()
     {
         objToEnableOnClick[objRotation].GetComponent<Animator>().SetTrigger("Culiku");
         objRotation++;

@@ -54,7 +54,7 @@ public class UI_GameOverRoutine : MonoBehaviour
     {
         if (_rewardAvail)
         {
-            StartCoroutine(Goroutine());
+            StartCoroutine(GORoutine());
         }
         else
         {
@@ -65,7 +65,7 @@ public class UI_GameOverRoutine : MonoBehaviour
 
     }
 
-    IEnumerator Goroutine()
+    IEnumerator GORoutine()
     {
         failHaptic.PlayHaptic();
 

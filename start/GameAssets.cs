@@ -315,8 +315,8 @@ public static class GameAssets
         skin.counterText = UIText("Price", bg.gameObject, "");
         skin.specialIcon = UIImage("SpecialIcon", bg.gameObject, 80);
         skin.stateColors = new[] { Color.white, Color.green };
-        skin.unloCkGrad = new Gradient();
-        skin.unloCkGrad.SetKeys(new[] { new GradientColorKey(Color.yellow, 0f), new GradientColorKey(Color.grey, 1f) }, new[] { new GradientAlphaKey(1f, 0f) });
+        skin.unlockGrad = new Gradient();
+        skin.unlockGrad.SetKeys(new[] { new GradientColorKey(Color.yellow, 0f), new GradientColorKey(Color.grey, 1f) }, new[] { new GradientAlphaKey(1f, 0f) });
         skin.objToEnableOnClick = Effects(bg.gameObject);
         bg.gameObject.AddComponent<Button>().onClick.AddListener(skin.OnClickButton);
         return skin;
@@ -329,7 +329,7 @@ public static class GameAssets
         shape.selectedSprite = bg;
         shape.skinSprite = UIImage("ShapeSprite", bg.gameObject, 150);
         shape.stateColors = new[] { Color.white, Color.grey };
-        shape.unloCkGrad = new Gradient();
+        shape.unlockGrad = new Gradient();
         shape.objToEnableOnClick = Effects(bg.gameObject);
         shape.interDotText = UIText("Locked", bg.gameObject, "?");
         shape.newText = UIText("New", bg.gameObject, "NEW");
