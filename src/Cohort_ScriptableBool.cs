@@ -10,8 +10,7 @@ public class Cohort_ScriptableBool : CohortBehaviour
 
     protected override void OnCohortSet(Cohort cohort)
     {
-        var boolTest = cohort.GetBool(boolName);
-        variableBoolToSet.runtimeValue = boolTest;
+        variableBoolToSet.runtimeValue = cohort.GetBool(boolName);
         invokeOnChange.Invoke();
     }
 }

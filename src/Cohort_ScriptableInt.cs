@@ -10,8 +10,7 @@ public class Cohort_ScriptableInt : CohortBehaviour
 
     protected override void OnCohortSet(Cohort cohort)
     {
-        var intTest = cohort.GetInt(intName);
-        variableIntToSet.runtimeValue = intTest;
+        variableIntToSet.runtimeValue = cohort.GetInt(intName);
         invokeOnChange.Invoke();
     }
 }

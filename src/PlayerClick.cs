@@ -213,7 +213,7 @@ public class PlayerClick : MonoBehaviour
             }
         }
         int maxCountOfColor = Mathf.Max(resultArray);
-        float ratio = (float)maxCountOfColor/(float)Raycaster.instance.GetTotalVertex();
+        float ratio = (float)maxCountOfColor/Raycaster.instance.GetTotalVertex();
         currentPercentCompletion.RuntimeValue = skipLevel ? 1 : ratio;
 
         print($"MAX COLOR = {maxCountOfColor}");

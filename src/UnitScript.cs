@@ -454,9 +454,7 @@ public class UnitScript : MonoBehaviour
         // of up to half a second, so balls land at staggered times.
         ChildTransform.localPosition = new Vector3(0, 60, 0);
 
-        float wItiWa = UnityEngine.Random.Range(0f, 0.5f);
-
-        yield return new WaitForSeconds(wItiWa);
+        yield return new WaitForSeconds(Random.Range(0f, 0.5f));
 
         Vector3 newVect = new Vector3(0, -3, 0);
 
